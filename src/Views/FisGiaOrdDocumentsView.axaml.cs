@@ -9,7 +9,6 @@ using AttestatDocsGen.ViewModels;
 using AttestatDocsGen.Enums;
 using Avalonia.ReactiveUI;
 using ReactiveUI;
-using Xceed.Document.NET;
 using Avalonia.Markup.Xaml.MarkupExtensions;
 
 namespace AttestatDocsGen.Views;

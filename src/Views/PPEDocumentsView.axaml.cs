@@ -9,7 +9,6 @@ using AttestatDocsGen.ViewModels;
 using AttestatDocsGen.Enums;
 using Avalonia.ReactiveUI;
 using ReactiveUI;
-using Xceed.Document.NET;
 
 namespace AttestatDocsGen.Views;
 
