@@ -2,7 +2,6 @@ using System;
 using System.Reactive.Linq;
 using AttestatDocsGen.Entities;
 using AttestatDocsGen.Enums;
-using AttestatDocsGen.PackageDocumentsGenerators;
 using ReactiveUI;
 
 namespace AttestatDocsGen.ViewModels

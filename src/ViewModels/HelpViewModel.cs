@@ -1,5 +1,6 @@
 using System;
 using System.Reactive;
+using System.Reactive.Linq;
 using ReactiveUI;
 
 namespace AttestatDocsGen.ViewModels

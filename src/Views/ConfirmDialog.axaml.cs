@@ -1,4 +1,5 @@
 using Avalonia.Controls;
+using Avalonia.Markup.Xaml;
 using Avalonia.ReactiveUI;
 using AttestatDocsGen.ViewModels;
 using ReactiveUI;
@@ -19,5 +20,10 @@ public partial class ConfirmDialog : ReactiveWindow<ConfirmDialogViewModel>
                 Close(r);
             };
         });
+    }
+
+    private void InitializeComponent()
+    {
+        AvaloniaXamlLoader.Load(this);
     }
 }

@@ -1,3 +1,4 @@
+using Avalonia.Markup.Xaml;
 using Avalonia.ReactiveUI;
 using Avalonia.Controls;
 using Avalonia.VisualTree;
@@ -36,5 +37,10 @@ public partial class DocumentsView : ReactiveUserControl<DocumentsViewModel>
         // Null while this control is not attached to a visual tree; the dialog then opens with no
         // owner.
         return (Window?)this.GetVisualRoot();
+    }
+
+    private void InitializeComponent()
+    {
+        AvaloniaXamlLoader.Load(this);
     }
 }

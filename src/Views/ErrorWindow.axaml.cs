@@ -1,3 +1,4 @@
+using Avalonia.Markup.Xaml;
 using Avalonia.ReactiveUI;
 using AttestatDocsGen.ViewModels;
 using ReactiveUI;
@@ -16,5 +17,10 @@ public partial class ErrorWindow : ReactiveWindow<ErrorWindowViewModel>
             // window.
             ViewModel.CloseAction = () => { this.Close(); };
         });
+    }
+
+    private void InitializeComponent()
+    {
+        AvaloniaXamlLoader.Load(this);
     }
 }

@@ -3,8 +3,6 @@ using Avalonia.Controls;
 using Avalonia.Data.Converters;
 using Avalonia.Markup.Xaml;
 using AttestatDocsGen.Converters;
-using AttestatDocsGen.Models;
-using AttestatDocsGen.Services;
 using AttestatDocsGen.ViewModels;
 using AttestatDocsGen.Enums;
 using Avalonia.ReactiveUI;

@@ -1,4 +1,5 @@
 using Avalonia.Controls;
+using Avalonia.Markup.Xaml;
 using Avalonia.ReactiveUI;
 using Avalonia.VisualTree;
 using AttestatDocsGen.ViewModels;
@@ -34,5 +35,10 @@ public partial class HelpView : ReactiveUserControl<HelpViewModel>
     {
         // Assumes the visual root is a Window; any other root type makes this cast throw.
         return (Window)this.GetVisualRoot();
+    }
+
+    private void InitializeComponent()
+    {
+        AvaloniaXamlLoader.Load(this);
     }
 }

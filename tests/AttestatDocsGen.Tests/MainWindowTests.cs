@@ -1,0 +1,76 @@
+using System.Linq;
+using Avalonia.Controls;
+using Avalonia.Headless.XUnit;
+using AttestatDocsGen.ViewModels;
+using AttestatDocsGen.Views;
+using Xunit;
+using static AttestatDocsGen.Tests.TestApp;
+
+namespace AttestatDocsGen.Tests;
+
+public class MainWindowTests
+{
+    private static MainWindow Open()
+    {
+        var window = new MainWindow { ViewModel = new MainWindowViewModel() };
+        Lifetime.MainWindow = window;
+        window.Show();
+        Avalonia.Threading.Dispatcher.UIThread.RunJobs();
+        return window;
+    }
+
+    [AvaloniaFact]
+    public void StartShowsDocumentsScreenOfPPE()
+    {
+        var window = Open();
+
+        Assert.True(Shows(window, "Документы"));
+        Assert.NotNull(Find<PPEDocumentsView>(window, _ => true));
+        Assert.NotNull(Find<RadioButton>(window, r => r.Content as string == "Windows + Linux"));
+        Assert.NotNull(Button(window, "Заполнить данные..."));
+        Assert.NotNull(Button(window, "Сформировать..."));
+    }
+
+    [AvaloniaFact]
+    public void HelpAndDocumentsSwitchScreens()
+    {
+        var window = Open();
+
+        Click(window, "Помощь");
+        Assert.True(Shows(window, "Помощь"));
+        Assert.NotNull(Button(window, "О программе..."));
+
+        Click(window, "Документы");
+        Assert.True(Shows(window, "Документы"));
+        Assert.NotNull(Button(window, "Сформировать..."));
+    }
+
+    [AvaloniaFact]
+    public void ExitAsksAndNoKeepsRunning()
+    {
+        var window = Open();
+
+        Click(window, "Выход");
+        var dialog = Assert.IsType<ConfirmDialog>(Assert.Single(window.OwnedWindows));
+        Assert.True(Shows(dialog, "Вы действительно хотите выйти?"));
+
+        Click(dialog, "Нет");
+        Assert.Empty(window.OwnedWindows);
+        Assert.True(window.IsVisible);
+    }
+
+    [AvaloniaFact]
+    public void CommandErrorIsShownInErrorWindow()
+    {
+        var window = Open();
+
+        Click(window, "Сформировать...");
+        var createWindow = Assert.IsType<DocumentsCreateWindow>(Assert.Single(window.OwnedWindows));
+        Click(createWindow, "Сформировать");
+
+        var error = Assert.Single(window.OwnedWindows.OfType<ErrorWindow>());
+        Assert.True(Shows(error, "Необходимо указать путь для сохранения результата"));
+        Click(error, "OK");
+        Assert.Empty(window.OwnedWindows.OfType<ErrorWindow>());
+    }
+}
