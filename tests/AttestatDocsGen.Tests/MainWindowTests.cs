@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using Avalonia.Controls;
 using Avalonia.Headless.XUnit;
 using AttestatDocsGen.ViewModels;
@@ -72,5 +73,24 @@ public class MainWindowTests
         Assert.True(Shows(error, "Необходимо указать путь для сохранения результата"));
         Click(error, "OK");
         Assert.Empty(window.OwnedWindows.OfType<ErrorWindow>());
+    }
+
+    [AvaloniaFact]
+    public void AboutShowsAssemblyInformation()
+    {
+        var window = Open();
+        var assembly = typeof(App).Assembly;
+
+        Click(window, "Помощь");
+        Click(window, "О программе...");
+
+        var about = Assert.IsType<AboutWindow>(Assert.Single(window.OwnedWindows));
+        Assert.True(Shows(about, "Генератор проектов документов для аттестации"));
+        Assert.True(Shows(about, assembly.GetCustomAttribute<AssemblyCompanyAttribute>()!.Company));
+        Assert.True(Shows(about, assembly.GetCustomAttribute<AssemblyCopyrightAttribute>()!.Copyright));
+        Assert.True(Shows(about, $"Версия {assembly.GetCustomAttribute<AssemblyFileVersionAttribute>()!.Version}"));
+
+        Click(about, "OK");
+        Assert.Empty(window.OwnedWindows);
     }
 }
