@@ -1,0 +1,66 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reactive.Linq;
+using Avalonia.Controls;
+using Avalonia.Headless.XUnit;
+using Avalonia.Threading;
+using AttestatDocsGen.ViewModels;
+using AttestatDocsGen.Views;
+using Xunit;
+using static AttestatDocsGen.Tests.TestApp;
+
+namespace AttestatDocsGen.Tests;
+
+public class DocumentsTests
+{
+    private static void Run<T>(ReactiveUI.ReactiveCommand<System.Reactive.Unit, T> command)
+    {
+        command.Execute().Subscribe(_ => { }, _ => { });
+        Dispatcher.UIThread.RunJobs();
+    }
+
+    private static string ValuesFile(string mode) =>
+        Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "AttestatDocsGen", $"TagsValues{mode}.cfg");
+
+    [AvaloniaFact]
+    public void TagValuesAreSavedAndReadBack()
+    {
+        var closed = 0;
+        var first = new DocumentsTagsWindowViewModel("FRDO") { CloseAction = () => closed++ };
+        Assert.Contains(first.Placeholders, p => p.Tag == "%ORG%" && p.Title == "Наименование организации");
+        first.Placeholders[0].Value = "ООО «Ромашка»";
+        first.Placeholders[1].Value = "г. Москва";
+        Run(first.SaveCommand);
+
+        var second = new DocumentsTagsWindowViewModel("FRDO") { CloseAction = () => closed++ };
+        Assert.Equal(new[] { "ООО «Ромашка»", "г. Москва" }, second.Placeholders.Take(2).Select(p => p.Value));
+        second.Placeholders[1].Value = "";
+        Run(second.SaveCommand);
+        second.Placeholders[0].Value = "не сохранено";
+        Run(second.CancelCommand);
+
+        var third = new DocumentsTagsWindowViewModel("FRDO");
+        Assert.Equal("ООО «Ромашка»", third.Placeholders[0].Value);
+        Assert.Equal("", third.Placeholders[1].Value);
+        Assert.Single(File.ReadAllLines(ValuesFile("FRDO")));
+        Assert.Equal(3, closed);
+    }
+
+    [AvaloniaFact]
+    public void ChosenConfigurationIsPassedOn()
+    {
+        var window = new MainWindow { ViewModel = new MainWindowViewModel() };
+        window.Show();
+        Dispatcher.UIThread.RunJobs();
+
+        Find<RadioButton>(window, r => r.Content as string == "Linux").IsChecked = true;
+        Click(window, "Заполнить данные...");
+        var tagsWindow = Assert.IsType<DocumentsTagsWindow>(Assert.Single(window.OwnedWindows));
+        tagsWindow.ViewModel!.Placeholders[0].Value = "ООО «Линукс»";
+        Click(tagsWindow, "Сохранить");
+
+        Assert.Empty(window.OwnedWindows);
+        Assert.Equal(new[] { "%ORG% ООО «Линукс»" }, File.ReadAllLines(ValuesFile("Linux")));
+    }
+}
