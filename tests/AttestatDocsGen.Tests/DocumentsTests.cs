@@ -1,12 +1,15 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reactive.Linq;
+using System.Threading;
 using Avalonia.Controls;
 using Avalonia.Headless.XUnit;
 using Avalonia.Threading;
 using AttestatDocsGen.ViewModels;
 using AttestatDocsGen.Views;
+using DocumentFormat.OpenXml.Packaging;
 using Xunit;
 using static AttestatDocsGen.Tests.TestApp;
 
@@ -62,5 +65,55 @@ public class DocumentsTests
 
         Assert.Empty(window.OwnedWindows);
         Assert.Equal(new[] { "%ORG% ООО «Линукс»" }, File.ReadAllLines(ValuesFile("Linux")));
+    }
+
+    [AvaloniaFact]
+    public void PackageIsWrittenWithValuesInFolderLayout()
+    {
+        var tags = new DocumentsTagsWindowViewModel("Win");
+        foreach (var placeholder in tags.Placeholders)
+        {
+            placeholder.Value = $"Значение {placeholder.Tag.Trim('%')}";
+        }
+        tags.Placeholders[0].Value = "ООО «Ромашка»";
+        Run(tags.SaveCommand);
+
+        var target = Path.Combine(Path.GetTempPath(), $"AttestatDocsGen.Package.{Guid.NewGuid():N}");
+        var create = new DocumentsCreateWindowViewModel("Win") { TargetPath = target };
+        Run(create.DoCommand);
+        for (var i = 0; i < 200 && create.StatusText != "Пакет документов успешно сформирован"; i++)
+        {
+            Thread.Sleep(50);
+        }
+
+        Assert.Equal("Пакет документов успешно сформирован", create.StatusText);
+        Assert.Equal(create.TemplatesCount, create.TemplateCounter);
+        var files = Directory.GetFiles(target, "*.docx", SearchOption.AllDirectories);
+        Assert.Equal(2, files.Length);
+        Assert.Contains(Path.Combine(target, "1 Общие", "Приказ о назначении ответственного.docx"), files);
+        foreach (var file in files)
+        {
+            using var document = WordprocessingDocument.Open(file, false);
+            var text = document.MainDocumentPart!.Document.Body!.InnerText;
+            Assert.Contains("«ООО «Ромашка»", text);
+            Assert.DoesNotContain("»»", text);
+            Assert.Contains("Значение PPE_NUMBER", text);
+            Assert.DoesNotContain("%", text);
+        }
+    }
+
+    [AvaloniaFact]
+    public void PackageNeedsFolderAndSavedValues()
+    {
+        var errors = new List<string>();
+        var noFolder = new DocumentsCreateWindowViewModel("Estimate");
+        noFolder.DoCommand.ThrownExceptions.Subscribe(e => errors.Add(e.Message));
+        Run(noFolder.DoCommand);
+
+        var noValues = new DocumentsCreateWindowViewModel("Estimate") { TargetPath = Path.GetTempPath() };
+        noValues.DoCommand.ThrownExceptions.Subscribe(e => errors.Add(e.Message));
+        Run(noValues.DoCommand);
+
+        Assert.Equal(new[] { "Необходимо указать путь для сохранения результата", "Перед формированием документов необходимо заполнить данные" }, errors);
     }
 }
