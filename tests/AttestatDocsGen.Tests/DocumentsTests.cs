@@ -53,9 +53,7 @@ public class DocumentsTests
     [AvaloniaFact]
     public void ChosenConfigurationIsPassedOn()
     {
-        var window = new MainWindow { ViewModel = new MainWindowViewModel() };
-        window.Show();
-        Dispatcher.UIThread.RunJobs();
+        var window = OpenMainWindow();
 
         Find<RadioButton>(window, r => r.Content as string == "Linux").IsChecked = true;
         Click(window, "Заполнить данные...");

@@ -2,7 +2,6 @@ using System.Linq;
 using System.Reflection;
 using Avalonia.Controls;
 using Avalonia.Headless.XUnit;
-using AttestatDocsGen.ViewModels;
 using AttestatDocsGen.Views;
 using Xunit;
 using static AttestatDocsGen.Tests.TestApp;
@@ -11,19 +10,10 @@ namespace AttestatDocsGen.Tests;
 
 public class MainWindowTests
 {
-    private static MainWindow Open()
-    {
-        var window = new MainWindow { ViewModel = new MainWindowViewModel() };
-        Lifetime.MainWindow = window;
-        window.Show();
-        Avalonia.Threading.Dispatcher.UIThread.RunJobs();
-        return window;
-    }
-
     [AvaloniaFact]
     public void StartShowsDocumentsScreenOfPPE()
     {
-        var window = Open();
+        var window = OpenMainWindow();
 
         Assert.True(Shows(window, "Документы"));
         Assert.NotNull(Find<PPEDocumentsView>(window, _ => true));
@@ -35,7 +25,7 @@ public class MainWindowTests
     [AvaloniaFact]
     public void HelpAndDocumentsSwitchScreens()
     {
-        var window = Open();
+        var window = OpenMainWindow();
 
         Click(window, "Помощь");
         Assert.True(Shows(window, "Помощь"));
@@ -49,7 +39,7 @@ public class MainWindowTests
     [AvaloniaFact]
     public void ExitAsksAndNoKeepsRunning()
     {
-        var window = Open();
+        var window = OpenMainWindow();
 
         Click(window, "Выход");
         var dialog = Assert.IsType<ConfirmDialog>(Assert.Single(window.OwnedWindows));
@@ -63,7 +53,7 @@ public class MainWindowTests
     [AvaloniaFact]
     public void CommandErrorIsShownInErrorWindow()
     {
-        var window = Open();
+        var window = OpenMainWindow();
 
         Click(window, "Сформировать...");
         var createWindow = Assert.IsType<DocumentsCreateWindow>(Assert.Single(window.OwnedWindows));
@@ -78,7 +68,7 @@ public class MainWindowTests
     [AvaloniaFact]
     public void AboutShowsAssemblyInformation()
     {
-        var window = Open();
+        var window = OpenMainWindow();
         var assembly = typeof(App).Assembly;
 
         Click(window, "Помощь");

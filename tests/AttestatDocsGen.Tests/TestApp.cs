@@ -9,6 +9,8 @@ using Avalonia.Headless;
 using Avalonia.ReactiveUI;
 using Avalonia.Threading;
 using Avalonia.VisualTree;
+using AttestatDocsGen.ViewModels;
+using AttestatDocsGen.Views;
 
 [assembly: Avalonia.Headless.AvaloniaTestApplication(typeof(AttestatDocsGen.Tests.TestApp))]
 
@@ -31,6 +33,18 @@ public static class TestApp
         // finds the main window through it: what SetupWithLifetime would keep is kept here.
         typeof(AppBuilder).GetField("_lifetime", BindingFlags.NonPublic | BindingFlags.Instance)!.SetValue(builder, Lifetime);
         return builder;
+    }
+
+    /// <summary>
+    /// The main window as the program starts it: the lifetime's MainWindow, shown.
+    /// </summary>
+    public static MainWindow OpenMainWindow()
+    {
+        var window = new MainWindow { ViewModel = new MainWindowViewModel() };
+        Lifetime.MainWindow = window;
+        window.Show();
+        Dispatcher.UIThread.RunJobs();
+        return window;
     }
 
     public static T Find<T>(Visual root, Func<T, bool> match) where T : Visual =>
