@@ -7,6 +7,7 @@ using System.Reactive;
 using System.Threading;
 using System.Threading.Tasks;
 using AttestatDocsGen.Entities;
+using Avalonia.Threading;
 using ReactiveUI;
 using Xceed.Words.NET;
 using AttestatDocsGen.Enums;
@@ -115,6 +116,7 @@ public class DocumentsCreateWindowViewModel : ViewModelBase
                 _cancellationToken.Cancel();
             }
             _cancellationToken = new CancellationTokenSource();
+            var cancellationToken = _cancellationToken.Token;
 
             // Runs on a pool thread, so the command returns at once. Progress is reported only
             // through the bound properties.
@@ -126,7 +128,7 @@ public class DocumentsCreateWindowViewModel : ViewModelBase
                     {
                         // Cancellation is checked between files and between tag replacements. A
                         // file cancelled midway is not saved.
-                        if (_cancellationToken.IsCancellationRequested)
+                        if (cancellationToken.IsCancellationRequested)
                         {
                             break;
                         }
@@ -135,7 +137,7 @@ public class DocumentsCreateWindowViewModel : ViewModelBase
 
                         StatusText = $"Формирование {Path.GetFileName(resultFileName)}";
 
-                        HandleTemplate(templateResourceName, placeholders, resultFileName);
+                        HandleTemplate(templateResourceName, placeholders, resultFileName, cancellationToken);
 
                         TemplateCounter++;
                     }
@@ -144,13 +146,15 @@ public class DocumentsCreateWindowViewModel : ViewModelBase
                 }
                 catch (Exception ex)
                 {
-                    throw new Exception($"Ошибка формирования пакета документов: {ex.Message}");
+                    // The command has already returned, so the error goes to the handler on the UI thread.
+                    var error = new Exception($"Ошибка формирования пакета документов: {ex.Message}");
+                    Dispatcher.UIThread.Post(() => RxApp.DefaultExceptionHandler.OnNext(error));
                 }
                 finally
                 {
                     IsRunning = false;
                 }
-            }, _cancellationToken.Token);
+            }, cancellationToken);
         });
     }
 
@@ -166,14 +170,14 @@ public class DocumentsCreateWindowViewModel : ViewModelBase
     /// Tags are replaced in list order, so an earlier replacement can create text that a later tag
     /// then matches.
     /// </summary>
-    private void HandleTemplate(string templateResourceName, IEnumerable<DocumentPlaceholder> placeholders, string resultFileName)
+    private void HandleTemplate(string templateResourceName, IEnumerable<DocumentPlaceholder> placeholders, string resultFileName, CancellationToken cancellationToken)
     {
         using var templateStream = Assembly.GetExecutingAssembly().GetManifestResourceStream(templateResourceName);
         using var doc = DocX.Load(templateStream);
 
         foreach (var placeholder in placeholders)
         {
-            if (_cancellationToken.IsCancellationRequested)
+            if (cancellationToken.IsCancellationRequested)
             {
                 return;
             }

@@ -101,8 +101,9 @@ public class DocumentsTests
     }
 
     [AvaloniaFact]
-    public void PackageNeedsFolderAndSavedValues()
+    public void PackageErrorsAreShown()
     {
+        var window = OpenMainWindow();
         var errors = new List<string>();
         var noFolder = new DocumentsCreateWindowViewModel("Estimate");
         noFolder.DoCommand.ThrownExceptions.Subscribe(e => errors.Add(e.Message));
@@ -113,5 +114,20 @@ public class DocumentsTests
         Run(noValues.DoCommand);
 
         Assert.Equal(new[] { "Необходимо указать путь для сохранения результата", "Перед формированием документов необходимо заполнить данные" }, errors);
+
+        var tags = new DocumentsTagsWindowViewModel("Estimate");
+        tags.Placeholders[0].Value = "ООО «Ромашка»";
+        Run(tags.SaveCommand);
+        var file = Path.GetTempFileName();
+        var notFolder = new DocumentsCreateWindowViewModel("Estimate") { TargetPath = file };
+        Run(notFolder.DoCommand);
+        for (var i = 0; i < 200 && notFolder.IsRunning; i++)
+        {
+            Thread.Sleep(50);
+        }
+        Dispatcher.UIThread.RunJobs();
+
+        var error = Assert.Single(window.OwnedWindows.OfType<ErrorWindow>());
+        Assert.StartsWith("Ошибка формирования пакета документов: ", error.ViewModel!.ErrorText);
     }
 }
