@@ -23,6 +23,19 @@ public class DocumentsTests
         Dispatcher.UIThread.RunJobs();
     }
 
+    /// <summary>
+    /// Starts the package run and waits until its background work has ended and what it posted has run.
+    /// </summary>
+    private static void RunPackage(DocumentsCreateWindowViewModel create)
+    {
+        Run(create.DoCommand);
+        for (var i = 0; i < 200 && create.IsRunning; i++)
+        {
+            Thread.Sleep(50);
+        }
+        Dispatcher.UIThread.RunJobs();
+    }
+
     private static string ValuesFile(string mode) =>
         Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "AttestatDocsGen", $"TagsValues{mode}.cfg");
 
@@ -78,11 +91,7 @@ public class DocumentsTests
 
         var target = Path.Combine(Path.GetTempPath(), $"AttestatDocsGen.Package.{Guid.NewGuid():N}");
         var create = new DocumentsCreateWindowViewModel("Win") { TargetPath = target };
-        Run(create.DoCommand);
-        for (var i = 0; i < 200 && create.StatusText != "Пакет документов успешно сформирован"; i++)
-        {
-            Thread.Sleep(50);
-        }
+        RunPackage(create);
 
         Assert.Equal("Пакет документов успешно сформирован", create.StatusText);
         Assert.Equal(create.TemplatesCount, create.TemplateCounter);
@@ -120,12 +129,7 @@ public class DocumentsTests
         Run(tags.SaveCommand);
         var file = Path.GetTempFileName();
         var notFolder = new DocumentsCreateWindowViewModel("Estimate") { TargetPath = file };
-        Run(notFolder.DoCommand);
-        for (var i = 0; i < 200 && notFolder.IsRunning; i++)
-        {
-            Thread.Sleep(50);
-        }
-        Dispatcher.UIThread.RunJobs();
+        RunPackage(notFolder);
 
         var error = Assert.Single(window.OwnedWindows.OfType<ErrorWindow>());
         Assert.StartsWith("Ошибка формирования пакета документов: ", error.ViewModel!.ErrorText);
