@@ -28,7 +28,7 @@ public class DocumentsCreateWindowViewModel : ViewModelBase
     private int _templateCounter = 0;
     private bool _isRunning;
     private string _statusText;
-    private CancellationTokenSource _cancellationToken;
+    private CancellationTokenSource _cancellationTokenSource;
 
     public ReactiveCommand<Unit, Unit> CancelCommand { get; }
 
@@ -111,12 +111,12 @@ public class DocumentsCreateWindowViewModel : ViewModelBase
             StatusText = string.Empty;
             IsRunning = true;
 
-            if (_cancellationToken != null)
+            if (_cancellationTokenSource != null)
             {
-                _cancellationToken.Cancel();
+                _cancellationTokenSource.Cancel();
             }
-            _cancellationToken = new CancellationTokenSource();
-            var cancellationToken = _cancellationToken.Token;
+            _cancellationTokenSource = new CancellationTokenSource();
+            var cancellationToken = _cancellationTokenSource.Token;
 
             // Runs on a pool thread, so the command returns at once. Progress is reported only
             // through the bound properties.
@@ -160,9 +160,9 @@ public class DocumentsCreateWindowViewModel : ViewModelBase
 
     public void CancelWork()
     {
-        if (_cancellationToken != null)
+        if (_cancellationTokenSource != null)
         {
-            _cancellationToken.Cancel();
+            _cancellationTokenSource.Cancel();
         }
     }
 
