@@ -209,20 +209,20 @@ public class DocumentsCreateWindowViewModel : ViewModelBase
         // With no folder segments, the file goes straight into targetPath.
         if (relativeName.Length > fileName.Length) 
         {
-            var sub1 = relativeName.Substring(0, relativeName.Length - fileName.Length - 1);
+            var dirsPart = relativeName.Substring(0, relativeName.Length - fileName.Length - 1);
             var name = string.Empty;
-            for (int i = 0; i < sub1.Length; i++)
+            for (int i = 0; i < dirsPart.Length; i++)
             {
-                if (sub1[i] != '.')
+                if (dirsPart[i] != '.')
                 {
-                    name += sub1[i];
+                    name += dirsPart[i];
                 }
                 else
                 {
                     // A dot followed by "_" and a non-digit stands for ". " inside one folder
                     // name, and the underscore is skipped. For example, "Part._Intro" becomes
                     // "Part. Intro".
-                    if (sub1[i + 1] == '_' && !char.IsDigit(sub1[i + 2]))
+                    if (dirsPart[i + 1] == '_' && !char.IsDigit(dirsPart[i + 2]))
                     {
                         name += ". ";
                         i++;
