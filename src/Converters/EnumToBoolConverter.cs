@@ -28,9 +28,8 @@ namespace AttestatDocsGen.Converters
         {
             // Only a true value writes the parameter back. False returns DoNothing, so the source
             // keeps its value.
-            if (value is bool)
+            if (value is bool checkedValue)
             {
-                var checkedValue = (bool)value;
                 if (checkedValue)
                 {
                     return parameter;
