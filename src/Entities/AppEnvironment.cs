@@ -21,8 +21,7 @@ namespace AttestatDocsGen.Entities
                 return AppMode.PPE;
             }
 
-            var modes = Enum.GetValues<AppMode>();
-            return modes.Single(m => m.ToString() == paramValue);
+            return Enum.GetValues<AppMode>().Single(m => m.ToString() == paramValue);
         }
 
         /// <summary>

@@ -22,8 +22,7 @@ namespace AttestatDocsGen.Views
                 ViewModel!.ChooseFolderAction = async () =>
                 {
                     var folderDialog = new OpenFolderDialog();
-                    var path = await folderDialog.ShowAsync(this);
-                    return path;
+                    return await folderDialog.ShowAsync(this);
                 };
                 // Closing the window also cancels any running generation.
                 this.Closing += (s, a) => ViewModel!.CancelWork();
