@@ -111,10 +111,7 @@ public class DocumentsCreateWindowViewModel : ViewModelBase
             StatusText = string.Empty;
             IsRunning = true;
 
-            if (_cancellationTokenSource != null)
-            {
-                _cancellationTokenSource.Cancel();
-            }
+            CancelWork();
             _cancellationTokenSource = new CancellationTokenSource();
             var cancellationToken = _cancellationTokenSource.Token;
 
